@@ -1,0 +1,19 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty test stub; both hooks do nothing.
+/// </summary>
+public class ScriptTest : MonoBehaviour
+{
+    // Start is called once before the first execution of Update after the MonoBehaviour is created
+    void Start()
+    {
+
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+
+    }
+}
