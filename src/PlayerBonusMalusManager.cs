@@ -48,11 +48,11 @@
 
             // BONUS
             float currentTime = this.timeToReachNextStep - (nowEpoch - this.lastTimeBonusPushed);
-            // While the timer stays expired this runs every frame, so the level falls to zero
-            // frames after the timeout, not one level per minute.
+            // The timer restarts on each drop, so the level falls by one per minute without pushes.
             if (currentTime < 0f) {
                 currentLevelBonus -= 1;
                 currentBonus = 0f;
+                this.lastTimeBonusPushed = nowEpoch;
             }
 
             // useBonus went below zero: step down a level and refill it with 2^level - 1 points.
@@ -86,6 +86,7 @@
             if (currentTimeMalus < 0f) {
                 currentLevelMalus -= 1;
                 currentMalus = 0f;
+                this.lastTimeMalusPushed = nowEpoch;
             }
 
             if (currentLevelMalus < 0) {

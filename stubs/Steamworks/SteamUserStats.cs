@@ -1,0 +1,27 @@
+// Stand-in of Steam (its client and service, Steamworks): achievements are kept in memory.
+using System.Collections.Generic;
+
+namespace Steamworks
+{
+    public static class SteamUserStats
+    {
+        private static readonly HashSet<string> achieved = new HashSet<string>();
+
+        public static bool SetAchievement(string pchName)
+        {
+            achieved.Add(pchName);
+            return true;
+        }
+
+        public static bool StoreStats()
+        {
+            return true;
+        }
+
+        public static bool GetAchievement(string pchName, out bool pbAchieved)
+        {
+            pbAchieved = achieved.Contains(pchName);
+            return true;
+        }
+    }
+}
