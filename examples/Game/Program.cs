@@ -44,9 +44,12 @@ public static class Program
                 break;
             case "type":
                 Find(words[1]).GetComponent<TMP_InputField>().text = string.Join(" ", words.Skip(2));
+                Wait(1f / 60f);
                 break;
             default:
                 Find(words[0]).SendMessage(words[1], Argument(words.Skip(2).ToArray()));
+                // A player's clicks and keys come one frame apart at least.
+                Wait(1f / 60f);
                 break;
         }
     }
