@@ -15,7 +15,7 @@ public class ChatTests : GameTest
     private sealed class ChatServer : IDisposable
     {
         private readonly TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-        private StreamReader reader;
+        public StreamReader reader;
         private StreamWriter writer;
 
         public ChatServer()
@@ -110,8 +110,10 @@ public class ChatTests : GameTest
 
         Get<TMP_InputField>("IrcChannel").text = "other";
         Get<TMP_InputField>("Login").text = "viewer2";
+        StreamReader first = server.reader;
         settings.updateIRCConfiguration();
         Assert.Equal(("other", "viewer2"), (TwitchClient.channelName, TwitchClient.username));
+        Assert.Null(first.ReadLine());
         Assert.Equal(new[] { "PASS password", "NICK viewer2", "USER viewer2 8 * :viewer2", "JOIN #other" }, server.Accept());
     }
 }

@@ -102,17 +102,17 @@ public class MenuTests : GameTest
         settings.setVolumeMusic(-12f);
         settings.setQuality(1);
         SettingsMenu.setFullScreenMode(2);
-        resolution.value = 0;
-        SettingsMenu.setResolution(0);
+        resolution.value = 2;
+        SettingsMenu.setResolution(2);
         Frames(1);
 
         SceneManager.LoadScene(0);
         Frames(1);
         OpenSettings();
         Assert.Equal((0.3f, -4f, -12f), (Get<Slider>("MainVolume").value, Get<Slider>("FXVolume").value, Get<Slider>("MusicVolume").value));
-        Assert.Equal((1, 2, 0), (Get<TMP_Dropdown>("Quality").value, Get<TMP_Dropdown>("ScreenMode").value, Get<TMP_Dropdown>("Resolution").value));
+        Assert.Equal((1, 2, 2), (Get<TMP_Dropdown>("Quality").value, Get<TMP_Dropdown>("ScreenMode").value, Get<TMP_Dropdown>("Resolution").value));
         Assert.Equal(FullScreenMode.Windowed, Screen.fullScreenMode);
-        Assert.Equal(1280, Screen.currentResolution.width);
+        Assert.Equal(1920, Screen.currentResolution.width);
     }
 
     [Fact]
@@ -123,12 +123,13 @@ public class MenuTests : GameTest
         settings.displayChatIrcOptPanel();
         Assert.NotNull(GameObject.Find("ChatPanel"));
         Assert.Null(GameObject.Find("GeneralPanel"));
-        Assert.Equal(settings.activeColor, Get<Image>("ChatTab").color);
         Assert.Equal(settings.unactiveColor, Get<Image>("GeneralTab").color);
         settings.displayGeneralPanel();
         Assert.Null(GameObject.Find("ChatPanel"));
         Assert.Equal(settings.activeColor, Get<Image>("GeneralTab").color);
         Assert.Equal(settings.unactiveColor, Get<Image>("ChatTab").color);
+        settings.displayChatIrcOptPanel();
+        Assert.Equal(settings.activeColor, Get<Image>("ChatTab").color);
 
         settings.hideSettings();
         Assert.Null(GameObject.Find("Settings"));
@@ -158,8 +159,9 @@ public class MenuTests : GameTest
     public void HudShowsTheRunTimeDeathsAndFps()
     {
         LoadLevel();
-        Frames(100, 0.03f);
-        Assert.Equal("34", Get<Text>("Fps").text);
+        Frames(100, 0.02f);
+        Frames(1, 0.03f);
+        Assert.Equal("48", Get<Text>("Fps").text);
         UIManager.currentTime = 3723f;
         UIManager.death = 2;
         Frames(1, 0.25f);

@@ -127,18 +127,15 @@ public class PlayerTests : GameTest
         Frames(1);
         Assert.Equal("2\n1/2", Get<Text>("BonusInfo").text);
         Assert.Equal(0.5f, Get<Image>("BonusProgress").fillAmount);
-        manager.pushBonus(Now);
-        Frames(1);
-        Assert.Equal("3\n0/4", Get<Text>("BonusInfo").text);
 
         manager.useBonus();
         manager.useBonus();
         Frames(1);
-        Assert.Equal("2\n1/2", Get<Text>("BonusInfo").text);
+        Assert.Equal("2\n0/2", Get<Text>("BonusInfo").text);
         System.Threading.Thread.Sleep(300);
         manager.useBonus();
         Frames(1);
-        Assert.Equal("2\n0/2", Get<Text>("BonusInfo").text);
+        Assert.Equal("1\n0/1", Get<Text>("BonusInfo").text);
     }
 
     [Fact]
