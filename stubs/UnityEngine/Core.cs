@@ -126,11 +126,6 @@ namespace UnityEngine
                 method.Invoke(method.IsStatic ? null : behaviour, MonoBehaviour.Any | BindingFlags.DoNotWrapExceptions, null, args, null);
             }
         }
-
-        public void SendMessage(string methodName)
-        {
-            SendMessage(methodName, null);
-        }
     }
 
     public class Component : Object
