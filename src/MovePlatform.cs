@@ -15,6 +15,8 @@
 
         private Vector3 startPoint;
         private Vector3 endPoint;
+        private Vector3 lowPoint;
+        private Vector3 highPoint;
         private bool movePositivX;
         private bool movePositivY;
         private bool movePositivZ;
@@ -38,6 +40,10 @@
             this.needMoveY = (distanceToMoveY != 0);
             this.needMoveZ = (distanceToMoveZ != 0);
             this.startPoint = transform.position;
+            // Moving up an axis stops at the higher of the two points and moving down at the lower,
+            // so a negative distance works as well.
+            this.lowPoint = Vector3.Min(this.startPoint, this.endPoint);
+            this.highPoint = Vector3.Max(this.startPoint, this.endPoint);
             this.started = true;
         }
 
@@ -63,30 +69,30 @@
                 if (movePositivX) {
                     // Overshoot within one frame is clamped to the end, so a large deltaTime
                     // cannot carry the platform past it.
-                    testX = posX >= this.endPoint.x;
-                    posX = (posX > this.endPoint.x) ? this.endPoint.x : posX;
+                    testX = posX >= this.highPoint.x;
+                    posX = (posX > this.highPoint.x) ? this.highPoint.x : posX;
                 } else {
-                    // On the way back the target is the start point, not the end point.
-                    testX = posX <= this.startPoint.x;
-                    posX = (posX < this.startPoint.x) ? this.startPoint.x : posX;
+                    // Moving down, the target is the lower point, not the higher one.
+                    testX = posX <= this.lowPoint.x;
+                    posX = (posX < this.lowPoint.x) ? this.lowPoint.x : posX;
                 }
             }
             if (needMoveY) {
                 if (movePositivY) {
-                    testY = posY >= this.endPoint.y;
-                    posY = (posY > this.endPoint.y) ? this.endPoint.y : posY;
+                    testY = posY >= this.highPoint.y;
+                    posY = (posY > this.highPoint.y) ? this.highPoint.y : posY;
                 } else {
-                    testY = posY <= this.startPoint.y;
-                    posY = (posY < this.startPoint.y) ? this.startPoint.y : posY;
+                    testY = posY <= this.lowPoint.y;
+                    posY = (posY < this.lowPoint.y) ? this.lowPoint.y : posY;
                 }
             }
             if (needMoveZ) {
                 if (movePositivZ) {
-                    testZ = posZ >= this.endPoint.z;
-                    posZ = (posZ > this.endPoint.z) ? this.endPoint.z : posZ;
+                    testZ = posZ >= this.highPoint.z;
+                    posZ = (posZ > this.highPoint.z) ? this.highPoint.z : posZ;
                 } else {
-                    testZ = posZ <= this.startPoint.z;
-                    posZ = (posZ < this.startPoint.z) ? this.startPoint.z : posZ;
+                    testZ = posZ <= this.lowPoint.z;
+                    posZ = (posZ < this.lowPoint.z) ? this.lowPoint.z : posZ;
                 }
             }
 
@@ -96,9 +102,11 @@
             // distances wait for the slowest one.
             if (testX && testY && testZ) {
                 if (this.randomWait) {
-                    // Random.Range with a float returns a float in [1, timeToWait]; this is
-                    // redrawn every frame spent at the end.
-                    this.realTimeToWait = Random.Range(1 , this.timeToWait);
+                    // Random.Range with a float returns a float in [1, timeToWait], drawn once on
+                    // arriving at the end.
+                    if (this.lastTime == 0) {
+                        this.realTimeToWait = Random.Range(1 , this.timeToWait);
+                    }
                 } else {
                     this.realTimeToWait = this.timeToWait;
                 }

@@ -90,7 +90,8 @@ public class TwitchClient : MonoBehaviour
      */
     public void Connect()
     {
-        // init
+        // init: the previous connection is closed first, so a reconnect leaves no socket open.
+        Disconnect();
         twitchClient = new TcpClient(serverUrl, serverPort);
         reader = new StreamReader(twitchClient.GetStream());
         writer = new StreamWriter(twitchClient.GetStream());
@@ -213,7 +214,11 @@ public class TwitchClient : MonoBehaviour
     {
         if (twitchClient != null)
         {
-            twitchClient.GetStream().Close();
+            // A client that has dropped or been closed has no stream left to close.
+            if (twitchClient.Connected)
+            {
+                twitchClient.GetStream().Close();
+            }
             twitchClient.Close();
         }
     }
@@ -251,23 +256,33 @@ public class TwitchClient : MonoBehaviour
         {
             long currentTime = DateTimeOffset.Now.ToUnixTimeSeconds();
 
-            // Connects on the first pass and whenever the socket drops. Both timers restart so the
-            // checks below don't fire at once.
-            if (twitchClient == null || !twitchClient.Connected)
+            try
             {
-                lastConnection = currentTime;
-                lastPing = currentTime;
-                Connect();
-            }
+                // Connects on the first pass and whenever the socket drops. Both timers restart so the
+                // checks below don't fire at once.
+                if (twitchClient == null || !twitchClient.Connected)
+                {
+                    lastConnection = currentTime;
+                    lastPing = currentTime;
+                    Connect();
+                }
 
-            // lastConnection moves on every line received, so this fires after 180 s of silence.
-            if (currentTime - lastConnection > 180)
+                // lastConnection moves on every line received, so this fires after 180 s of silence.
+                if (currentTime - lastConnection > 180)
+                {
+                    Debug.Log("Not message for 180 sec, reconnect");
+                    lastConnection = currentTime;
+                    /// last ping time too ot avoid three reconnection in a row
+                    lastPing = currentTime;
+                    Connect();
+                }
+            }
+            catch (Exception e)
             {
-                Debug.Log("Not message for 180 sec, reconnect");
-                lastConnection = currentTime;
-                /// last ping time too ot avoid three reconnection in a row
-                lastPing = currentTime;
-                Connect();
+                // No chat server answered: the next pass tries again, a second later.
+                Debug.Log(e.Message);
+                Thread.Sleep(1000);
+                continue;
             }
 
             // Sends a PONG every 120 s even when the server has not sent a PING.
@@ -302,8 +317,13 @@ public class TwitchClient : MonoBehaviour
                     }
                 }
 
+                // No line: the server closed the connection, which is dropped so the next pass reconnects.
+                if (message == null)
+                {
+                    Disconnect();
+                }
                 // The server's PING is answered by echoing its payload back with PONG.
-                if (message.StartsWith("PING :"))
+                else if (message.StartsWith("PING :"))
                 {
                     Debug.Log("Pong server");
                     lastPing = currentTime;

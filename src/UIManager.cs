@@ -62,7 +62,7 @@ public class UIManager : MonoBehaviour
 
     public static String toTimeMSString(float time)
     {
-        TimeSpan t = TimeSpan.FromSeconds(currentTime);
+        TimeSpan t = TimeSpan.FromSeconds(time);
         return string.Format("{0:D2}ms", t.Milliseconds);
     }
 }

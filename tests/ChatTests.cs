@@ -14,7 +14,7 @@ public class ChatTests : GameTest
     /// <summary>The chat server of the tests: a listener on 127.0.0.1 that the game's client is pointed at.</summary>
     private sealed class ChatServer : IDisposable
     {
-        private readonly TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+        public TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
         public StreamReader reader;
         private StreamWriter writer;
 
@@ -93,6 +93,20 @@ public class ChatTests : GameTest
 
         server.Send("PING :tmi.twitch.tv");
         Assert.Equal("PONG :tmi.twitch.tv", server.ReadLine());
+    }
+
+    [Fact]
+    public void TheClientRetriesUntilTheServerAnswersAndReconnectsWhenItHangsUp()
+    {
+        using ChatServer server = new ChatServer();
+        server.listener.Stop();
+        LoadLevel(false);
+        Thread.Sleep(200);
+        server.listener = new TcpListener(IPAddress.Loopback, TwitchClient.serverPort);
+        server.listener.Start();
+        server.Accept();
+        server.reader.Close();
+        Assert.Equal("JOIN #chan", server.Accept()[3]);
     }
 
     [Fact]

@@ -139,13 +139,15 @@ public class PlayerTests : GameTest
     }
 
     [Fact]
-    public void BonusLevelDropsByOneAMinuteWithoutPushes()
+    public void BonusAndMalusLevelsDropByOneAMinuteWithoutPushes()
     {
         LoadLevel();
         PlayerBonusMalusManager manager = Player.GetComponent<PlayerBonusMalusManager>();
         for (int i = 0; i < 3; i++) manager.pushBonus(Now - 61);
+        for (int i = 0; i < 3; i++) manager.pushMalus(Now - 61);
         Frames(3);
         Assert.Equal("2\n0/2", Get<Text>("BonusInfo").text);
+        Assert.Equal("2\n0/2", Get<Text>("MalusInfo").text);
     }
 
     [Fact]

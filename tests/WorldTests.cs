@@ -30,6 +30,15 @@ public class WorldTests : GameTest
         Frames(1, 0.25f);
         Assert.Equal(new Vector3(-0.5f, 1f, 0f), Player.transform.position);
         Assert.Equal(new Vector3(2.5f, 0f, 5f), platform.position);
+
+        MovePlatform back = new GameObject("Back").AddComponent<MovePlatform>();
+        back.distanceToMoveX = -2;
+        back.speed = 2f;
+        back.timeToWait = 1f;
+        Frames(4, 0.25f);
+        Assert.Equal(-2f, back.transform.position.x);
+        Frames(8, 0.25f);
+        Assert.Equal(0f, back.transform.position.x);
     }
 
     [Fact]
