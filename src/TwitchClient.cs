@@ -88,6 +88,9 @@ public class TwitchClient : MonoBehaviour
     /*
      * Connecte sur l'ircServeur de twitch, envoi un mot de passe , un pseudo, et un nick.
      */
+    // The settings screen reconnects from the main thread while the read thread may reconnect too:
+    // one at a time, so neither leaves a socket open or writes into the other's connection.
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
     public void Connect()
     {
         // init: the previous connection is closed first, so a reconnect leaves no socket open.
