@@ -67,8 +67,8 @@
 
             if (needMoveX) {
                 if (movePositivX) {
-                    // Overshoot within one frame is clamped to the end, so a large deltaTime
-                    // cannot carry the platform past it.
+                    // Overshoot within one frame is clamped to the higher point, so a large
+                    // deltaTime cannot carry the platform past it.
                     testX = posX >= this.highPoint.x;
                     posX = (posX > this.highPoint.x) ? this.highPoint.x : posX;
                 } else {
