@@ -53,7 +53,7 @@
                 // The wait comes first, so the first spawn happens one full interval after
                 // entering.
                 if (playerIn) {
-                    GameObject go = Instantiate(objectToSpawn, new Vector3(transform.position.x, transform.position.y, transform.position.z), Quaternion.identity);
+                    GameObject go = Instantiate(objectToSpawn, transform.position, Quaternion.identity);
                     if (!positivMove) {
                         go.transform.eulerAngles += new Vector3(0f, 180f, 0f);
                     }

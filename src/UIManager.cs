@@ -57,7 +57,7 @@ public class UIManager : MonoBehaviour
     public static String toTimeString(float time)
     {
         TimeSpan t = TimeSpan.FromSeconds(time);
-        return string.Format("{0:D2}h {1:D2}m {2:D2}s", t.Hours, t.Minutes, t.Seconds, t.Milliseconds);
+        return string.Format("{0:D2}h {1:D2}m {2:D2}s", t.Hours, t.Minutes, t.Seconds);
     }
 
     public static String toTimeMSString(float time)
