@@ -133,12 +133,12 @@
 
         public void setVolumeFX(float volume)
         {
-            this.fxsoundmixer.SetFloat("FXVolume", volume);
+            this.fxsoundmixer.SetFloat(FXVolumeCst, volume);
         }
 
         public void setVolumeMusic(float volume)
         {
-            musicMixer.SetFloat("volume", volume);
+            musicMixer.SetFloat(volumeCst, volume);
         }
 
         public void setQuality(int qualityIndex)
