@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Net.Sockets;
+using System.Runtime.CompilerServices;
 using System.Threading;
 using UnityEngine;
 using UnityEngine.UI;
@@ -90,7 +91,7 @@ public class TwitchClient : MonoBehaviour
      */
     // The settings screen reconnects from the main thread while the read thread may reconnect too:
     // one at a time, so neither leaves a socket open or writes into the other's connection.
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
+    [MethodImpl(MethodImplOptions.Synchronized)]
     public void Connect()
     {
         // init: the previous connection is closed first, so a reconnect leaves no socket open.
@@ -150,14 +151,14 @@ public class TwitchClient : MonoBehaviour
                                         userText;
 
                 long lastMessageTime = 0;
-                bool alreadyHasUSerMessage = playerMessages.TryGetValue(user, out lastMessageTime);
+                bool alreadyHasUserMessage = playerMessages.TryGetValue(user, out lastMessageTime);
                 Debug.Log("last user message = " + (currentTime - lastMessageTime) + "sec");
                 if (userMessage != null)
                 {
                     // A viewer's time is stored only when a command is accepted, so plain chat
                     // never restarts the cooldown. If the last command came at 1000, the next one
                     // is taken from 1061.
-                    if (!alreadyHasUSerMessage || currentTime - lastMessageTime > minUserMessageInterval)
+                    if (!alreadyHasUserMessage || currentTime - lastMessageTime > minUserMessageInterval)
                     {
                         // The command may appear anywhere in the text. !hit is tested first, so a
                         // message holding both counts as a malus.
